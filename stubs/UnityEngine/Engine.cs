@@ -74,7 +74,7 @@ namespace UnityEngine
         public static bool lockCursor, showCursor = true;
     }
 
-    public enum DeviceType { Unknown, Handheld, Console, Desktop }
+    public enum DeviceType { Handheld, Desktop }
 
     public static class SystemInfo
     {

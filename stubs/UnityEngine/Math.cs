@@ -19,7 +19,6 @@ namespace UnityEngine
 
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0f);
 
-        public override string ToString() => $"({x:0.00}, {y:0.00})";
     }
 
     public struct Vector3
@@ -59,9 +58,7 @@ namespace UnityEngine
 
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-        public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
         public static Vector3 operator *(Vector3 a, float f) => new Vector3(a.x * f, a.y * f, a.z * f);
-        public static Vector3 operator *(float f, Vector3 a) => a * f;
         public static Vector3 operator /(Vector3 a, float f) => new Vector3(a.x / f, a.y / f, a.z / f);
 
         public override string ToString() => $"({x:0.00}, {y:0.00}, {z:0.00})";
@@ -144,7 +141,7 @@ namespace UnityEngine
         private static float degrees360(float radians)
         {
             float d = radians * Mathf.Rad2Deg % 360f;
-            return d < 0f ? d + 360f : d;
+            return d < 0f ? d + 360f : d + 0f;
         }
 
         /// <summary>
