@@ -224,7 +224,8 @@ public class Scene
     private static float number(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 
     /// <summary>
-    /// Prints each object whose name holds the text, with its parts' state.
+    /// Prints each object whose name holds the text, with its parts' state: the scripts' number and
+    /// bool fields, private ones too, such as the hit counts.
     /// </summary>
     private static void show(string text)
     {
@@ -237,7 +238,7 @@ public class Scene
             if (o.GetComponent<Rigidbody>() is Rigidbody b) Console.WriteLine($"  body velocity {b.velocity} speed {b.velocity.magnitude:0.00}");
             foreach (MonoBehaviour m in o.GetComponents<MonoBehaviour>())
             {
-                IEnumerable<string> fields = m.GetType().GetFields()
+                IEnumerable<string> fields = m.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
                     .Where(f => !f.IsLiteral && (f.FieldType == typeof(float) || f.FieldType == typeof(int) || f.FieldType == typeof(bool)))
                     .Select(f => f.Name + " " + (f.GetValue(m) is float v ? v.ToString("0.00", CultureInfo.InvariantCulture) : f.GetValue(m)));
                 Console.WriteLine($"  {m.GetType().Name} {string.Join(", ", fields)}");

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -42,6 +43,15 @@ public sealed class Play : IDisposable
     public static bool active(string name) => Scene.find(name).activeInHierarchy;
 
     public static Transform ship => Scene.find("PlayerShip").transform;
+
+    /// <summary>
+    /// The private hit count of the object's first script.
+    /// </summary>
+    public static int hits(string name)
+    {
+        MonoBehaviour m = Scene.find(name).GetComponents<MonoBehaviour>()[0];
+        return (int)m.GetType().GetField("hits", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(m);
+    }
 
     public static bool online => get<NavigatorControl>("Controls").isOnline();
 

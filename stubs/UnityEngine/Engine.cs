@@ -21,6 +21,7 @@ namespace UnityEngine
         public static void Clear()
         {
             objects.Clear();
+            Physics.Clear();
             Input.Clear();
             Application.quitRequested = false;
         }

@@ -109,8 +109,14 @@ namespace UnityEngine
             return hitInfo.collider != null;
         }
 
+        private static HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
+
+        internal static void Clear() => contacts.Clear();
+
         /// <summary>
-        /// Moves every active body.
+        /// Moves every active body, then sends OnCollisionEnter, OnCollisionStay and OnCollisionExit
+        /// for the pairs of active colliders that overlap, where at least one has a Rigidbody. Plain:
+        /// no bounce and no push-back.
         /// </summary>
         internal static void Step(float dt)
         {
@@ -118,6 +124,60 @@ namespace UnityEngine
             {
                 o.GetComponent<Rigidbody>()?.step(dt);
             }
+
+            List<Collider> colliders = activeColliders().ToList();
+            HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+            for (int i = 0; i < colliders.Count; i++)
+            {
+                for (int j = i + 1; j < colliders.Count; j++)
+                {
+                    Collider a = colliders[i], b = colliders[j];
+                    if ((a.rigidbody != null || b.rigidbody != null) && overlap(a, b).magnitude > 0f) touching.Add((a, b));
+                }
+            }
+            foreach ((Collider a, Collider b) in touching)
+            {
+                send(a, b, contacts.Contains((a, b)) ? "OnCollisionStay" : "OnCollisionEnter");
+            }
+            foreach ((Collider a, Collider b) in contacts.Where(c => !touching.Contains(c)))
+            {
+                send(a, b, "OnCollisionExit");
+            }
+            contacts = touching;
+        }
+
+        /// <summary>
+        /// The depth of overlap on each axis, or zero where the boxes are apart.
+        /// </summary>
+        private static Vector3 overlap(Collider a, Collider b)
+        {
+            Vector3 d = new Vector3(
+                MathF.Min(a.max.x, b.max.x) - MathF.Max(a.min.x, b.min.x),
+                MathF.Min(a.max.y, b.max.y) - MathF.Max(a.min.y, b.min.y),
+                MathF.Min(a.max.z, b.max.z) - MathF.Max(a.min.z, b.min.z));
+            return d.x > 0f && d.y > 0f && d.z > 0f ? d : Vector3.zero;
+        }
+
+        /// <summary>
+        /// Each object's scripts get a Collision naming the other collider, with one contact whose
+        /// normal is the axis of least overlap, pointing towards the object.
+        /// </summary>
+        private static void send(Collider a, Collider b, string message)
+        {
+            Vector3 d = overlap(a, b), between = a.transform.position - b.transform.position;
+            Vector3 normal = d.x > 0f && d.x <= d.y && d.x <= d.z ? new Vector3(between.x < 0f ? -1f : 1f, 0f, 0f)
+                : d.y > 0f && d.y <= d.z ? new Vector3(0f, between.y < 0f ? -1f : 1f, 0f)
+                : new Vector3(0f, 0f, between.z < 0f ? -1f : 1f);
+            Vector3 velocity = (a.rigidbody?.velocity ?? Vector3.zero) - (b.rigidbody?.velocity ?? Vector3.zero);
+            notify(a, b, velocity, normal, message);
+            notify(b, a, velocity * -1f, normal * -1f, message);
+        }
+
+        private static void notify(Collider self, Collider other, Vector3 velocity, Vector3 normal, string message)
+        {
+            if (!self.gameObject.activeInHierarchy) return;
+            Collision c = new Collision { collider = other, relativeVelocity = velocity, contacts = new[] { new ContactPoint { normal = normal } } };
+            foreach (MonoBehaviour m in self.gameObject.GetComponents<MonoBehaviour>()) Engine.Call(m, message, c);
         }
     }
 
