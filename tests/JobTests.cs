@@ -14,6 +14,7 @@ public class JobTests
     public void flyShipOnlineWithThrustMovesForwardAndRolls()
     {
         using Play p = new Play();
+        Assert.False(Screen.lockCursor);
         p.run("press N", "frames 1");
         Assert.True(Play.online);
         Assert.True(Screen.lockCursor);

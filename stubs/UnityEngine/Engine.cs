@@ -16,13 +16,15 @@ namespace UnityEngine
         public static readonly List<GameObject> objects = new List<GameObject>();
 
         /// <summary>
-        /// Empties the scene and the input, for a new scene.
+        /// Empties the scene, the input and the cursor's state, for a new scene.
         /// </summary>
         public static void Clear()
         {
             objects.Clear();
             Physics.Clear();
             Input.Clear();
+            Screen.lockCursor = false;
+            Screen.showCursor = true;
             Application.quitRequested = false;
         }
 
