@@ -7,8 +7,7 @@ public class BallController : MonoBehaviour {
 
     void OnCollisionEnter(Collision c)
     {
-        // Distance is measured to the object hit, not to this ball.
-        float distance = aucon.distanceToPlayer(c.collider.transform);
+        float distance = aucon.distanceToPlayer(transform);
         // Full volume within 2.8 units, for example 0.5 at 5.6 units; at zero distance the
         // infinite ratio clamps to 1.
         float volume = Mathf.Clamp(2.8f / distance, 0f, 1f);

@@ -177,7 +177,7 @@ public class FlightManeuverControl: MonoBehaviour
 		}
 		else {
 			slippingLocalVar = true;
-			slipSpeedDynamicLocalVar = player.rollSpeed;
+			slipSpeedDynamicLocalVar = player.slipSpeedDynamic;
 			pitchLocalVar = 0;
 		}
 

@@ -60,7 +60,7 @@ public class NavigatorControl: MonoBehaviour
 
 		if(mouse.b1hold)
 		{   
-			fire.add(iHold,   mouse.iOver == 6);
+			fire.add(iHold,   (mouse.iOver == 6) | online);
 		}
 		
 		if(mouse.b2hold)

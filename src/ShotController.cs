@@ -8,7 +8,7 @@ public class ShotController: MonoBehaviour
 	void OnCollisionEnter(Collision c)
 	{
 		int dummy = GetInstanceID();
-		float dummy2 = aucon.distanceToPlayer(c.collider.transform);
+		float dummy2 = aucon.distanceToPlayer(transform);
 
 		// Volume falls off as 2.8/distance, capped at 0.75. Hits beyond about 22.4 units (0.125)
 		// stay silent.
