@@ -165,7 +165,7 @@ public class HudControls : MonoBehaviour
 
     public void clearMarkOvers()
     {
-        for (int i = 0; i <= (int)HudRanges.iLastButton; i++)
+        for (int i = 0; i <= HudRanges.iLastButton; i++)
         {
             gods[i].overed = false;
         }
@@ -204,7 +204,7 @@ public class HudControls : MonoBehaviour
    
     public void applyMarkings()
     {
-        for(int i=0;i<=(int)HudRanges.iLastButton;i++)
+        for(int i=0;i<=HudRanges.iLastButton;i++)
         {
             Color c = gods[i].renders.color;
             Color over = gods[i].overed ? color.overYes : color.overNo;
@@ -235,9 +235,9 @@ public class HudControls : MonoBehaviour
 
     public void resetOverlays()
     {
-        helper.reset((int)HudOverlays.iHelper, true, false);
-        keymapper.reset((int)HudOverlays.iKeymapper, true, false);
-        navigator.reset((int)HudOverlays.iNavigator,true, true);
+        helper.reset(HudOverlays.iHelper, true, false);
+        keymapper.reset(HudOverlays.iKeymapper, true, false);
+        navigator.reset(HudOverlays.iNavigator,true, true);
     }
 
     public void setOverlayNavigator(bool enabled)
@@ -253,13 +253,13 @@ public class HudControls : MonoBehaviour
     public void showOverlay(int iHudOverlay, int visibility)
     {
         int i = iHudOverlay;
-        helper.shown = (i == (int)HudOverlays.iHelper) ?
+        helper.shown = (i == HudOverlays.iHelper) ?
             switchBoolean(helper.shown, visibility) : false;
 
-        keymapper.shown = (i == (int)HudOverlays.iKeymapper) ?
+        keymapper.shown = (i == HudOverlays.iKeymapper) ?
             switchBoolean(keymapper.shown, visibility) : false;
 
-        navigator.shown = (i == (int)HudOverlays.iNavigator) ?
+        navigator.shown = (i == HudOverlays.iNavigator) ?
             switchBoolean(navigator.shown, visibility) : false;
 
         // The navigator comes back whenever neither help nor the keymap is shown.
@@ -282,7 +282,7 @@ public class HudControls : MonoBehaviour
 
         enaShow = keymapper.enabled && keymapper.shown;
         setGobActive(30, enaShow);  // "LayerKeys"
-        for (int i=(int)HudRanges.iFirstKey;i<=(int)HudRanges.iLastKey;i++)
+        for (int i=HudRanges.iFirstKey;i<=HudRanges.iLastKey;i++)
         {
             setGobActive(i, enaShow);
         }

@@ -46,7 +46,7 @@ public class HudLayout
         stretch = ratio / 1.6f;
 
         // Example: at 16:9 stretch is about 1.11, so the half width is about 8.9 units.
-        sscaleX = (float)(HudRanges.iLastButton + 1) * stretch;
+        sscaleX = (HudRanges.iLastButton + 1) * stretch;
         sscaleY = 5f;
 
         // debug only
@@ -80,16 +80,16 @@ public class HudLayout
 
     private void applyOnButtons()
     {
-        for(int i=0;i<=(int)HudRanges.iLastButton;i++)
+        for(int i=0;i<=HudRanges.iLastButton;i++)
         {
-            gobs[i].transform.localPosition = (Vector3)buttons[i].pos;
+            gobs[i].transform.localPosition = buttons[i].pos;
         }
     }
 
     public void getHudPoint(Vector2 screenPoint, out float x, out float y)
     {
         // Maps the screen centre to 0, and the edges to plus or minus the scale.
-        x = (screenPoint.x / (float)Screen.width - 0.5f) * sscaleX * 2f;
-        y = (screenPoint.y / (float)Screen.height - 0.5f) * sscaleY * 2f;
+        x = (screenPoint.x / Screen.width - 0.5f) * sscaleX * 2f;
+        y = (screenPoint.y / Screen.height - 0.5f) * sscaleY * 2f;
     }
 }

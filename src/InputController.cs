@@ -83,10 +83,10 @@ public class InputController : MonoBehaviour {
 
         if (nav.help.enter)
         {
-            hud.showOverlay((int)HudOverlays.iHelper, 1);
+            hud.showOverlay(HudOverlays.iHelper, 1);
             playSound(10);
         }
-        if (nav.help.leave) hud.showOverlay((int)HudOverlays.iHelper, 0);
+        if (nav.help.leave) hud.showOverlay(HudOverlays.iHelper, 0);
         if (nav.view.down)
         {
             camcon.toggleViewMode();
@@ -101,13 +101,13 @@ public class InputController : MonoBehaviour {
         if (nav.quit.down)
         {
             // Quit waits one second so the sound can play.
-            planEvent((int)InputEvents.iQuitApplication, 1f);
+            planEvent(InputEvents.iQuitApplication, 1f);
             playSound(22);
         }
         if(nav.navi.down)
         {
             navi.setOnline(!navi.isOnline());
-            hud.showOverlay((int)HudOverlays.iNavigator, -1);
+            hud.showOverlay(HudOverlays.iNavigator, -1);
             playSound(20);
         }
         if(nav.escape.down)
@@ -115,32 +115,32 @@ public class InputController : MonoBehaviour {
             if(navi.isOnline())
             {
                 navi.setOnline(false); 
-                hud.showOverlay((int)HudOverlays.iNavigator, 1);
+                hud.showOverlay(HudOverlays.iNavigator, 1);
                 playSound(10);
             }
             else
             {
-                planEvent((int)InputEvents.iQuitApplication, 1f);
+                planEvent(InputEvents.iQuitApplication, 1f);
                 playSound(22);
             }
         }
         if((nav.thrust.down || nav.sight.down) && !navi.isOnline())
         {
             navi.setOnline(true);
-            hud.showOverlay((int)HudOverlays.iNavigator, 1);
+            hud.showOverlay(HudOverlays.iNavigator, 1);
             playSound(20);
         }
 
         if(nav.keys.down)
         {
-            hud.showOverlay((int)HudOverlays.iKeymapper, -1);
+            hud.showOverlay(HudOverlays.iKeymapper, -1);
             playSound(21);
         }
 
         // Key slot 28 is KeymapBack and closes the key map.
         if(keyDown && keyOver == 28)
         {
-            hud.showOverlay((int)HudOverlays.iKeymapper, 0);
+            hud.showOverlay(HudOverlays.iKeymapper, 0);
             playSound(22);
         }
 
@@ -171,7 +171,7 @@ public class InputController : MonoBehaviour {
         eventAction = (eventTime <= 0f && eventTime0 > 0);
         eventTime0 = eventTime;
 
-        if (eventAction && eventID == (int)InputEvents.iQuitApplication)
+        if (eventAction && eventID == InputEvents.iQuitApplication)
         {
             Application.Quit();
             // Plays after Quit has been requested.
@@ -207,11 +207,11 @@ public class InputController : MonoBehaviour {
         switch(inputMode)
         {
             // Only handheld devices get touch input; everything else uses mouse and keys.
-            case (int)InputModes.iDetermineBySystem: t = SystemInfo.deviceType == DeviceType.Handheld;
+            case InputModes.iDetermineBySystem: t = SystemInfo.deviceType == DeviceType.Handheld;
                 break;
-            case (int)InputModes.iChooseDesktopControl: t = false;
+            case InputModes.iChooseDesktopControl: t = false;
                 break;
-            case (int)InputModes.iChooseTabletControl: t = true;
+            case InputModes.iChooseTabletControl: t = true;
                 break;
 
         }

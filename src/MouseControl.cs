@@ -20,7 +20,7 @@ public class MouseControl
     public bool stay;   // mouse is resting
     public bool moved;  // mouse has moved
 
-    public int iOver = (int)HudButtonStates.iNothing;
+    public int iOver = HudButtonStates.iNothing;
 
 
     public void updateStates()
