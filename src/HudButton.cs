@@ -26,30 +26,29 @@ public struct HudButton
 	/// </summary>
 	public void add(int item, bool condition)
 	{
-		bool b=true;
-		if((item==0)&&condition) up |= b;  
-		if((item==1)&&condition) down |= b;  
-		if((item==3)&&condition) hold |= b; 
-		if((item==2)&&condition) over++;
+		if((item==HudButtonStates.iUp)&&condition) up = true;  
+		if((item==HudButtonStates.iDown)&&condition) down = true;  
+		if((item==HudButtonStates.iHold)&&condition) hold = true; 
+		if((item==HudButtonStates.iOver)&&condition) over++;
 	}
 
 
 	public void add(int item, bool condition, Vector2 pos, Vector2 delta)
 	{
-		if((item==2)&&condition) {   over++;   this.pos += pos;   this.delta += delta;}
+		if((item==HudButtonStates.iOver)&&condition) {   over++;   this.pos += pos;   this.delta += delta;}
 	}
 
 
 	public void set(int item, int value)
 	{
-		if(item==2) over = value;
+		if(item==HudButtonStates.iOver) over = value;
 	}
 
 
 	public void average(int item)
 	{
 		// Divides only when there are two or more samples. Three samples give f = 1/3.
-		if((item==2)&&(over>1))
+		if((item==HudButtonStates.iOver)&&(over>1))
 		{
 			float f=1.0f/over;   pos *= f;   delta *= f;
 		}
@@ -57,7 +56,7 @@ public struct HudButton
 
 	public void update(int item)
 	{
-		if(item==2)
+		if(item==HudButtonStates.iOver)
 		{
 			// Enter fires on the first frame with over >= 1, leave on the first frame back at 0.
 			enter = (over>=1)&&(over0==0);   leave = (over==0)&&(over0>=1);

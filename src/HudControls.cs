@@ -272,21 +272,21 @@ public class HudControls : MonoBehaviour
     {
         bool enaShow = navigator.enabled && navigator.shown;
         // The navigator overlay shows the sight sprite when online and the navi sprite otherwise.
-        setGobActive(11, enaShow && navi.isOnline()); // "SpriteSight"
-        setGobActive(9, enaShow && !navi.isOnline()); // "SpriteNavi"
-        setMarkSelected(0, navi.isOnline());  // "ButtonNavi"
+        setGobActive(HudItems.iSightSprite, enaShow && navi.isOnline());
+        setGobActive(HudItems.iNaviSprite, enaShow && !navi.isOnline());
+        setMarkSelected(HudItems.iNaviButton, navi.isOnline());
       
         enaShow = helper.enabled && helper.shown;
-        setGobActive(10, enaShow);  // "SpriteHelp"
-        setMarkSelected(1, enaShow);  // "ButtonHelp"
+        setGobActive(HudItems.iHelpSprite, enaShow);
+        setMarkSelected(HudItems.iHelpButton, enaShow);
 
         enaShow = keymapper.enabled && keymapper.shown;
-        setGobActive(30, enaShow);  // "LayerKeys"
+        setGobActive(HudItems.iKeysLayer, enaShow);
         for (int i=HudRanges.iFirstKey;i<=HudRanges.iLastKey;i++)
         {
             setGobActive(i, enaShow);
         }
-        setMarkSelected(2, enaShow);
+        setMarkSelected(HudItems.iKeysButton, enaShow);
     }
 
     public void setGobActive(int id, bool see)
@@ -307,38 +307,38 @@ public class HudControls : MonoBehaviour
     /// </summary>
     public int getIndex(string tag)
     {
-        int i = -1;
-        if(tag == "ButtonNavi") i = 0;
-        if(tag == "ButtonHelp") i = 1;
-        if(tag == "ButtonKeys") i = 2;
-        if(tag == "ButtonView") i = 3;
-        if(tag == "ButtonStyle") i = 4;
-        if(tag == "ButtonQuit") i = 5;
-        if(tag == "ButtonFire") i = 6;
-        if(tag == "ButtonThrust") i = 7;
-        if(tag == "ButtonSight") i = 8;
-        if(tag == "SpriteNavi") i = 9;
-        if(tag == "SpriteHelp") i = 10;
-        if(tag == "SpriteSight") i = 11;                        
-        if(tag == "KeymapSprite") i = 12;
-        if(tag == "Keymap0") i = 13;
-        if(tag == "Keymap1") i = 14;
-        if(tag == "Keymap2") i = 15;
-        if(tag == "Keymap3") i = 16;
-        if(tag == "Keymap4") i = 17;
-        if(tag == "Keymap5") i = 18;
-        if(tag == "Keymap6") i = 19;
-        if(tag == "Keymap7") i = 20;
-        if(tag == "Keymap8") i = 21;
-        if(tag == "Keymap9") i = 22;
-        if(tag == "KeymapF") i = 23;
-        if(tag == "KeymapN") i = 24;
-        if(tag =="KeymapT") i = 26;
-        if(tag =="KeymapS") i = 25;
-        if(tag =="KeymapV") i = 27;
-        if(tag == "KeymapBack") i = 28;
-        if(tag == "LayerButtons") i = 29;
-        if(tag == "LayerKeys") i = 30;
+        int i = HudItems.iNothing;
+        if(tag == "ButtonNavi") i = HudItems.iNaviButton;
+        if(tag == "ButtonHelp") i = HudItems.iHelpButton;
+        if(tag == "ButtonKeys") i = HudItems.iKeysButton;
+        if(tag == "ButtonView") i = HudItems.iViewButton;
+        if(tag == "ButtonStyle") i = HudItems.iStyleButton;
+        if(tag == "ButtonQuit") i = HudItems.iQuitButton;
+        if(tag == "ButtonFire") i = HudItems.iFireButton;
+        if(tag == "ButtonThrust") i = HudItems.iThrustButton;
+        if(tag == "ButtonSight") i = HudItems.iSightPanel;
+        if(tag == "SpriteNavi") i = HudItems.iNaviSprite;
+        if(tag == "SpriteHelp") i = HudItems.iHelpSprite;
+        if(tag == "SpriteSight") i = HudItems.iSightSprite;                        
+        if(tag == "KeymapSprite") i = HudItems.iKeymapSprite;
+        if(tag == "Keymap0") i = HudItems.iKeymap0;
+        if(tag == "Keymap1") i = HudItems.iKeymap1;
+        if(tag == "Keymap2") i = HudItems.iKeymap2;
+        if(tag == "Keymap3") i = HudItems.iKeymap3;
+        if(tag == "Keymap4") i = HudItems.iKeymap4;
+        if(tag == "Keymap5") i = HudItems.iKeymap5;
+        if(tag == "Keymap6") i = HudItems.iKeymap6;
+        if(tag == "Keymap7") i = HudItems.iKeymap7;
+        if(tag == "Keymap8") i = HudItems.iKeymap8;
+        if(tag == "Keymap9") i = HudItems.iKeymap9;
+        if(tag == "KeymapF") i = HudItems.iKeymapF;
+        if(tag == "KeymapN") i = HudItems.iKeymapN;
+        if(tag =="KeymapT") i = HudItems.iKeymapT;
+        if(tag =="KeymapS") i = HudItems.iKeymapS;
+        if(tag =="KeymapV") i = HudItems.iKeymapV;
+        if(tag == "KeymapBack") i = HudItems.iKeymapBack;
+        if(tag == "LayerButtons") i = HudItems.iButtonsLayer;
+        if(tag == "LayerKeys") i = HudItems.iKeysLayer;
         return i;
     }
 }

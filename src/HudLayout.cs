@@ -63,14 +63,14 @@ public class HudLayout
         // 16:9 this is about 0.89 units.
         float distH = (HudRanges.iLastButton + 1) * (stretch - 1f);
         // Nearly WIDTH(16 : HEIGHT(10 : 0
-        relocateButton(0, -7.1f - distH, 4.36f);
-        relocateButton(1, -5.21f - distH, 4.45f);
-        relocateButton(2, -3.2f - distH, 4.45f);
-        relocateButton(3, -1.27f - distH, 4.45f);
-        relocateButton(4, 0.57f - distH, 4.45f);
-        relocateButton(5, 6.88f + distH, 4.45f);
-        relocateButton(6, -7.14f - distH, -3.12f);
-        relocateButton(7, -6.94f - distH, -4.34f);
+        relocateButton(HudItems.iNaviButton, -7.1f - distH, 4.36f);
+        relocateButton(HudItems.iHelpButton, -5.21f - distH, 4.45f);
+        relocateButton(HudItems.iKeysButton, -3.2f - distH, 4.45f);
+        relocateButton(HudItems.iViewButton, -1.27f - distH, 4.45f);
+        relocateButton(HudItems.iStyleButton, 0.57f - distH, 4.45f);
+        relocateButton(HudItems.iQuitButton, 6.88f + distH, 4.45f);
+        relocateButton(HudItems.iFireButton, -7.14f - distH, -3.12f);
+        relocateButton(HudItems.iThrustButton, -6.94f - distH, -4.34f);
     }
 
     private void relocateButton(int i, float x, float y)

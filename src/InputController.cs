@@ -137,30 +137,29 @@ public class InputController : MonoBehaviour {
             playSound(21);
         }
 
-        // Key slot 28 is KeymapBack and closes the key map.
-        if(keyDown && keyOver == 28)
+        if(keyDown && keyOver == HudItems.iKeymapBack)
         {
             hud.showOverlay(HudOverlays.iKeymapper, 0);
             playSound(22);
         }
 
         // Digit keys or key map slots 13 to 22 pick a song; 0 stops all music.
-        if(Input.GetKeyDown(KeyCode.Alpha0) || (keyDown && keyOver == 13)) stopAllSongs();
-        if (Input.GetKeyDown(KeyCode.Alpha1) || (keyDown && keyOver == 14)) startSoleSong(0);
-        if (Input.GetKeyDown(KeyCode.Alpha2) || (keyDown && keyOver == 15)) startSoleSong(1);
-        if (Input.GetKeyDown(KeyCode.Alpha3) || (keyDown && keyOver == 16)) startSoleSong(2);
-        if (Input.GetKeyDown(KeyCode.Alpha4) || (keyDown && keyOver == 17)) startSoleSong(3);
-        if (Input.GetKeyDown(KeyCode.Alpha5) || (keyDown && keyOver == 18)) startSoleSong(4);
-        if (Input.GetKeyDown(KeyCode.Alpha6) || (keyDown && keyOver == 19)) startSoleSong(5);
-        if (Input.GetKeyDown(KeyCode.Alpha7) || (keyDown && keyOver == 20)) startSoleSong(6);
-        if (Input.GetKeyDown(KeyCode.Alpha8) || (keyDown && keyOver == 21)) startSoleSong(7);
-        if (Input.GetKeyDown(KeyCode.Alpha9) || (keyDown && keyOver == 22)) startSoleSong(8);
+        if(Input.GetKeyDown(KeyCode.Alpha0) || (keyDown && keyOver == HudItems.iKeymap0)) stopAllSongs();
+        if (Input.GetKeyDown(KeyCode.Alpha1) || (keyDown && keyOver == HudItems.iKeymap1)) startSoleSong(0);
+        if (Input.GetKeyDown(KeyCode.Alpha2) || (keyDown && keyOver == HudItems.iKeymap2)) startSoleSong(1);
+        if (Input.GetKeyDown(KeyCode.Alpha3) || (keyDown && keyOver == HudItems.iKeymap3)) startSoleSong(2);
+        if (Input.GetKeyDown(KeyCode.Alpha4) || (keyDown && keyOver == HudItems.iKeymap4)) startSoleSong(3);
+        if (Input.GetKeyDown(KeyCode.Alpha5) || (keyDown && keyOver == HudItems.iKeymap5)) startSoleSong(4);
+        if (Input.GetKeyDown(KeyCode.Alpha6) || (keyDown && keyOver == HudItems.iKeymap6)) startSoleSong(5);
+        if (Input.GetKeyDown(KeyCode.Alpha7) || (keyDown && keyOver == HudItems.iKeymap7)) startSoleSong(6);
+        if (Input.GetKeyDown(KeyCode.Alpha8) || (keyDown && keyOver == HudItems.iKeymap8)) startSoleSong(7);
+        if (Input.GetKeyDown(KeyCode.Alpha9) || (keyDown && keyOver == HudItems.iKeymap9)) startSoleSong(8);
 
         bool h;
         h = nav.thrust.hold && navi.isOnline();
-        hud.setMarkSelected(7, h);
+        hud.setMarkSelected(HudItems.iThrustButton, h);
         h = nav.fire.hold || nav.fire.down;
-        hud.setMarkSelected(6, h);
+        hud.setMarkSelected(HudItems.iFireButton, h);
         
     }
 

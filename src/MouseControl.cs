@@ -20,7 +20,7 @@ public class MouseControl
     public bool stay;   // mouse is resting
     public bool moved;  // mouse has moved
 
-    public int iOver = HudButtonStates.iNothing;
+    public int iOver = HudItems.iNothing;
 
 
     public void updateStates()

@@ -39,34 +39,34 @@ public class NavigatorControl: MonoBehaviour
 
 		if(mouse.b1down)
 		{
-			navi.add(iDown, mouse.iOver == 0);
-			help.add(iDown, mouse.iOver == 1);
-			view.add(iDown, mouse.iOver == 3);
-			style.add(iDown, mouse.iOver == 4);
-			quit.add(iDown, mouse.iOver == 5);
+			navi.add(iDown, mouse.iOver == HudItems.iNaviButton);
+			help.add(iDown, mouse.iOver == HudItems.iHelpButton);
+			view.add(iDown, mouse.iOver == HudItems.iViewButton);
+			style.add(iDown, mouse.iOver == HudItems.iStyleButton);
+			quit.add(iDown, mouse.iOver == HudItems.iQuitButton);
 
-			sight.add(iDown, mouse.iOver == 8);
+			sight.add(iDown, mouse.iOver == HudItems.iSightPanel);
 			// While online, any left click counts as fire, wherever the pointer is.
-			fire.add(iDown, (mouse.iOver == 6) | online);
-			thrust.add(iDown, mouse.iOver == 7);
-			keys.add(iDown, mouse.iOver == 2);
+			fire.add(iDown, (mouse.iOver == HudItems.iFireButton) | online);
+			thrust.add(iDown, mouse.iOver == HudItems.iThrustButton);
+			keys.add(iDown, mouse.iOver == HudItems.iKeysButton);
 
 			// Collider indices 12 to 28 are keymap entries. The index itself goes into
 			// keymap.over, so importKeyActions can tell which entry was pressed.
-			keymap.add(iDown, (mouse.iOver >= 12) &
-					  	   (mouse.iOver <= 28));
+			keymap.add(iDown, (mouse.iOver >= HudRanges.iFirstKey) &
+					  	   (mouse.iOver <= HudRanges.iLastKey));
 			keymap.set(iOver, mouse.iOver);
 		}
 
 		if(mouse.b1hold)
 		{   
-			fire.add(iHold,   (mouse.iOver == 6) | online);
+			fire.add(iHold,   (mouse.iOver == HudItems.iFireButton) | online);
 		}
 		
 		if(mouse.b2hold)
 		{
 			// While online, holding the right button always counts as thrust hold.
-			thrust.add(iHold, (mouse.iOver == 7) | online);
+			thrust.add(iHold, (mouse.iOver == HudItems.iThrustButton) | online);
 		}
 
 
@@ -76,7 +76,7 @@ public class NavigatorControl: MonoBehaviour
 			// this frame.
 			sight.add(iOver,  true, mouse.pos, mouse.delta);
 
-			help.add(iOver,   mouse.iOver == 1);
+			help.add(iOver,   mouse.iOver == HudItems.iHelpButton);
 		}
 
 		updateButtonStates();
@@ -99,30 +99,30 @@ public class NavigatorControl: MonoBehaviour
 			TouchControl.TouchAction ta = tc.actions[i];
 
 			// Type 0 is a touch that began this frame. Type 2, ended, is not handled here.
-			if(ta.type == 0)
+			if(ta.type == TouchActions.iEnter)
 			{
-				navi.add(iDown, ta.over == 0);
-				help.add(iDown, ta.over == 1);
-				view.add(iDown, ta.over == 3);
-				style.add(iDown, ta.over == 4);
-				quit.add(iDown, ta.over == 5);
+				navi.add(iDown, ta.over == HudItems.iNaviButton);
+				help.add(iDown, ta.over == HudItems.iHelpButton);
+				view.add(iDown, ta.over == HudItems.iViewButton);
+				style.add(iDown, ta.over == HudItems.iStyleButton);
+				quit.add(iDown, ta.over == HudItems.iQuitButton);
 
-				sight.add(iDown, ta.over == 8);
-				fire.add(iDown, ta.over == 6);
-				thrust.add(iDown, ta.over == 7);
-				keys.add(iDown, ta.over == 2);	
+				sight.add(iDown, ta.over == HudItems.iSightPanel);
+				fire.add(iDown, ta.over == HudItems.iFireButton);
+				thrust.add(iDown, ta.over == HudItems.iThrustButton);
+				keys.add(iDown, ta.over == HudItems.iKeysButton);	
 
-				keymap.add(iDown, (ta.over >= 12) &
-						   	      (ta.over <= 28));
+				keymap.add(iDown, (ta.over >= HudRanges.iFirstKey) &
+						   	      (ta.over <= HudRanges.iLastKey));
 				keymap.set(iOver, ta.over);
 			}
 
 
-			if(ta.type == 1)
+			if(ta.type == TouchActions.iStay)
 			{
-				sight.add(iOver, 		ta.over == 8, ta.pos, ta.delta);
-				help.add(iOver,  		ta.over == 1);
-				thrust.add(iHold, 		ta.over == 7);
+				sight.add(iOver, 		ta.over == HudItems.iSightPanel, ta.pos, ta.delta);
+				help.add(iOver,  		ta.over == HudItems.iHelpButton);
+				thrust.add(iHold, 		ta.over == HudItems.iThrustButton);
 			}	
 		}
 
@@ -145,19 +145,19 @@ public class NavigatorControl: MonoBehaviour
 		// Keymap entries 23 to 27 work like their keyboard keys. This only works while keymap.over
 		// still holds the index set during import.
 		navi.add(iDown,   Input.GetKeyDown(KeyCode.N) | 
-					     (keymap.down & keymap.over == 24));
+					     (keymap.down & keymap.over == HudItems.iKeymapN));
 
 		view.add(iDown,   Input.GetKeyDown(KeyCode.V) | 
-						 (keymap.down & keymap.over == 27));
+						 (keymap.down & keymap.over == HudItems.iKeymapV));
 
 		style.add(iDown,  Input.GetKeyDown(KeyCode.S) | 
-						 (keymap.down & keymap.over == 25));
+						 (keymap.down & keymap.over == HudItems.iKeymapS));
 
 		fire.add(iDown,   Input.GetKeyDown(KeyCode.F) | 
-						 (keymap.down & keymap.over == 23));
+						 (keymap.down & keymap.over == HudItems.iKeymapF));
 
 		thrust.add(iDown, Input.GetKeyDown(KeyCode.T) |
-						 (keymap.down & keymap.over == 26));
+						 (keymap.down & keymap.over == HudItems.iKeymapT));
 
 		fire.add(iHold,   Input.GetKey(KeyCode.F));
 		thrust.add(iHold, Input.GetKey(KeyCode.T));

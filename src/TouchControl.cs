@@ -14,8 +14,8 @@ public class TouchControl: MonoBehaviour
 
 	public class TouchAction
 	{
-		public int group = -1;
-		public int type = -1, over=-1;
+		public int group = TouchActions.iNothing;
+		public int type = TouchActions.iNothing, over=HudItems.iNothing;
 		public Vector2 pos = Vector2.zero, delta = Vector2.zero;
 	}
 
@@ -41,19 +41,19 @@ public class TouchControl: MonoBehaviour
 			//(1)
 			if(t.phase == TouchPhase.Began)
 			{
-				addAction(0, t.position, Vector2.zero);
+				addAction(TouchActions.iEnter, t.position, Vector2.zero);
 			}
 
 			//(2)
 			if(t.phase == TouchPhase.Moved || t.phase == TouchPhase.Stationary)
 			{
-				addAction(1, t.position, t.deltaPosition);
+				addAction(TouchActions.iStay, t.position, t.deltaPosition);
 			}
 
 			//(3)
 			if(t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled)
 			{	
-				addAction(2, t.position, t.deltaPosition);
+				addAction(TouchActions.iLeave, t.position, t.deltaPosition);
 			}
 		}
 	}
@@ -71,11 +71,11 @@ public class TouchControl: MonoBehaviour
 
 			//(2)
 			screen.hitCastColliders(pos, out a.over);	  			
-			a.group=-1;
-			if(a.over != -1)
+			a.group=TouchActions.iNothing;
+			if(a.over != HudItems.iNothing)
 			{
-				if(a.over != 8) a.group = 11;
-				if(a.over == 8) a.group = 10;
+				if(a.over != HudItems.iSightPanel) a.group = TouchActions.iSelection;
+				if(a.over == HudItems.iSightPanel) a.group = TouchActions.iNavigation;
 			}
 
 			actionCount++;
