@@ -161,31 +161,30 @@ public class FlightManeuverControl: MonoBehaviour
 	 ************************************************************************/	
 	private void applyControlForces(NavigatorControl nav)
 	{
-		bool UseThrustBlock_ = true;
-		bool slippingLocalVar;
-		float slipSpeedDynamicLocalVar;
-		float pitchLocalVar;
+		bool slipping;
+		float rollSpeed;
+		float pitchSpeed;
 
 		
 		//----   determine direction control change   ----
 		
 		if(!nav.thrust.hold)
 		{
-			slippingLocalVar = false;
-			slipSpeedDynamicLocalVar = player.rollSpeed;
-			pitchLocalVar = player.pitchSpeed;
+			slipping = false;
+			rollSpeed = player.rollSpeed;
+			pitchSpeed = player.pitchSpeed;
 		}
 		else {
-			slippingLocalVar = true;
-			slipSpeedDynamicLocalVar = player.slipSpeedDynamic;
-			pitchLocalVar = 0;
+			slipping = true;
+			rollSpeed = player.slipSpeedDynamic;
+			pitchSpeed = 0;
 		}
 
 
 		//----   thrust fall-off when releasing fire button if moving around a little bit   ----
 		//----   thrust stop when velocity is small                                         ----
 		
-		if(!slippingLocalVar)
+		if(!slipping)
 		{
 			// Near standstill the block lifts, so reverse thrust is allowed again. Negative thrust
 			// then decays by 12% per frame.
@@ -197,7 +196,7 @@ public class FlightManeuverControl: MonoBehaviour
 
 		//----   player's thrust control   ----
 		
-		if(slippingLocalVar)
+		if(slipping)
 		{
 			//  forbit overdrive from any drive      * hotfix against engine overload, from 3.6.0f13 on
 			if((nav.sight.delta.y>0)&&(player.thrust>player.thrustMax*0.1f))
@@ -206,7 +205,7 @@ public class FlightManeuverControl: MonoBehaviour
 			}
 
 			//  enable motor thrust backflow	
-			float thrustMintmp = !(player.thrustBlock & UseThrustBlock_) ? player.thrustMin : 0.0f;
+			float thrustMintmp = !(player.thrustBlock & UseThrustBlock) ? player.thrustMin : 0.0f;
 
 			//  the change in thrust is determined  by tilting the joystick up or down,
 			//  limited by the max values possible per handling.
@@ -220,7 +219,7 @@ public class FlightManeuverControl: MonoBehaviour
 
 		//----   apply torque and force   ----
 		
-		addImpulse(IMP.TorqueRelative, pitchLocalVar*nav.sight.delta.y, 0, -slipSpeedDynamicLocalVar*nav.sight.delta.x);
+		addImpulse(IMP.TorqueRelative, pitchSpeed*nav.sight.delta.y, 0, -rollSpeed*nav.sight.delta.x);
 		// Thrust acts along local z. At thrust 10 that is 80 before the time scale.
 		addImpulse(IMP.ForceRelative,  0, 0, player.thrustSpeed * player.thrust);
 	}

@@ -294,12 +294,12 @@ public class HudControls : MonoBehaviour
         gobs[id].SetActive(see);
     }
 
-    private bool switchBoolean(bool s2, int s3)
+    private bool switchBoolean(bool value, int visibility)
     {
-        if (s3 < 0) s2 = !s2;
-        if (s3 == 0) s2 = false;
-        if (s3 > 0) s2 = true;
-        return s2;
+        if (visibility < 0) value = !value;
+        if (visibility == 0) value = false;
+        if (visibility > 0) value = true;
+        return value;
     }
 
     /// <summary>

@@ -7,18 +7,18 @@ public class ShotController: MonoBehaviour
 
 	void OnCollisionEnter(Collision c)
 	{
-		int dummy = GetInstanceID();
-		float dummy2 = aucon.distanceToPlayer(transform);
+		int instanceId = GetInstanceID();
+		float distance = aucon.distanceToPlayer(transform);
 
 		// Volume falls off as 2.8/distance, capped at 0.75. Hits beyond about 22.4 units (0.125)
 		// stay silent.
-		float f = Mathf.Clamp(2.8f/dummy2, 0, 0.75f);
+		float f = Mathf.Clamp(2.8f/distance, 0, 0.75f);
 	   
 		if(f>0.125f)
 		{
 			// The instance ID picks one of the three hit sounds, the same one every time for a
 			// given shot object.
-			int i = Mathf.Abs(dummy) % 3;
+			int i = Mathf.Abs(instanceId) % 3;
 		
 			float pitchtmp = aucon.getRandomPitchSquared(0.66f, 1.48f);
 			
