@@ -16,7 +16,7 @@ public class AircraftController: MonoBehaviour
 	public SonicCollisionControl scc;
 	public WeaponsControl wc;
 
-	private bool firstUpdate=true;   //(4.0.h)
+	private bool firstUpdate=true;
 
 
 	public AircraftController()
@@ -48,13 +48,11 @@ public class AircraftController: MonoBehaviour
 
 	void Update ()
 	{
-		//(4.0.h)
-		//P1-Nexus7  doesn't work at correct resolution on Nexus 7 when done in Start()
 		if(firstUpdate)
 		{
 			firstUpdate = false;
 			// Runs once in the first Update and not in Start, because screen resolution in Start
-			// was wrong on some devices.
+			// was wrong on some devices, such as the Nexus 7.
 			ic.adaptScreenLayout();
 		}
 

@@ -8,7 +8,6 @@ public class TouchControl: MonoBehaviour
 
 	private int actionCountMax;
 
-	//P1-Nexus7
 	private const float deltaScaleX = 1.0f * 0.4f;
 	private const float deltaScaleY = 1.0f * 0.6f;
 
@@ -18,8 +17,6 @@ public class TouchControl: MonoBehaviour
 		public int type = TouchActions.iNothing, over=HudItems.iNothing;
 		public Vector2 pos = Vector2.zero, delta = Vector2.zero;
 	}
-
-	//(4.0.h)
 
 	public TouchControl()
 	{
