@@ -28,26 +28,26 @@ public class AudioController : MonoBehaviour
 
     public void stopAudio(AudioSource a)
     {
-        playAudio2(a, 0);
+        playAudioByMode(a, 0);
     }
 
     public void playAudio(AudioSource a)
     {
-        playAudio2(a, 1);
+        playAudioByMode(a, 1);
     }
 
     public void loopAudio(AudioSource a)
     {
-        playAudio2(a, 2);
+        playAudioByMode(a, 2);
     }
 
     public void playAudio(AudioSource a, float volume, float pitch)
     {
-        setAudio2(a, volume, pitch);
-        playAudio2(a, 1);
+        setAudio(a, volume, pitch);
+        playAudioByMode(a, 1);
     }
 
-    void setAudio2(AudioSource a, float volume, float pitch)
+    void setAudio(AudioSource a, float volume, float pitch)
     {
         a.volume = volume;
         a.pitch = pitch;
@@ -57,7 +57,7 @@ public class AudioController : MonoBehaviour
     /// Mode 0 stops, 1 plays, 2 starts a loop only when idle. Stop and loop act only on the four
     /// listed tags; plain play ignores the tag.
     /// </summary>
-    void playAudio2(AudioSource a, int mode)
+    void playAudioByMode(AudioSource a, int mode)
     {
 
         bool inList = a.tag == "EngineSound" || a.tag == "WindSound" ||
